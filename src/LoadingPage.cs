@@ -47,6 +47,7 @@ public class LoadingPage : MonoBehaviour {
 	
 	void Update()
 	{
+		SetLoadingText();
 		if (_async != null) 
 		{
 			

@@ -1,6 +1,7 @@
 using UnityEngine;
+using System.Collections.Generic;
 
-public class Animal : MonoBehaviour
+public class AnimalBehaviour : MonoBehaviour
 {
     public enum e_AnimalState
     {
@@ -27,6 +28,12 @@ public class Animal : MonoBehaviour
     public float mf_WalkSpeed;
     public float mf_RunSpeed;
     public bool mb_Alerted;
+    public bool mb_CanMove = true;
+    public GameObject mg_Player;
+    public List<GameObject> mg_Wkpts;
+    public GameObject mg_BloodProjector;
+    public Material m_XRayMaterial;
+    List<Material> mlist_NormalMats = new List<Material>();
 
 
     // Use this for initialization
@@ -64,7 +71,7 @@ public class Animal : MonoBehaviour
         // The animator integer is the enum's position (Idle 0 to Died 6), so reordering
         // e_AnimalState changes which animation plays.
         m_Animator.SetInteger("AnimCount", (int)m_AnimalState);
-        if (mb_Alerted)
+        if (mb_Alerted && mb_CanMove)
         {
             // A new spot is picked once within 5 units of the current destination.
             if (m_Agent.remainingDistance < 5f)
@@ -79,6 +86,64 @@ public class Animal : MonoBehaviour
                 Vector3 finalPosition = hit.position;
                 m_Agent.SetDestination(finalPosition);
             }
+        }
+    }
+
+    public void Alert()
+    {
+        mb_Alerted = true;
+    }
+
+    public void Apply_Damage(float _val, int _part)
+    {
+        if (m_AnimalState == e_AnimalState.Died)
+            return;
+        ApplyDamage(_val);
+        if (m_AnimalState == e_AnimalState.Died)
+        {
+            mb_CanMove = false;
+            GameManager._instance.scr_LevelInfo.Check_LevelTargets();
+        }
+    }
+
+    public void Activate_BloodProjector(RaycastHit _hit)
+    {
+        mg_BloodProjector.transform.position = _hit.point;
+        mg_BloodProjector.SetActive(true);
+    }
+
+    public void Make_Idle()
+    {
+        m_AnimalState = e_AnimalState.Idle;
+        mb_CanMove = false;
+        m_Agent.isStopped = true;
+    }
+
+    public void Set_Wkpt()
+    {
+        if (mg_Wkpts.Count > 0)
+        {
+            mg_Wkpts[0].SetActive(true);
+        }
+    }
+
+    public void Set_TransparancyShader()
+    {
+        Renderer[] _renderers = GetComponentsInChildren<Renderer>();
+        mlist_NormalMats.Clear();
+        for (int i = 0; i < _renderers.Length; i++)
+        {
+            mlist_NormalMats.Add(_renderers[i].material);
+            _renderers[i].material = m_XRayMaterial;
+        }
+    }
+
+    public void Set_NormalShader()
+    {
+        Renderer[] _renderers = GetComponentsInChildren<Renderer>();
+        for (int i = 0; i < _renderers.Length && i < mlist_NormalMats.Count; i++)
+        {
+            _renderers[i].material = mlist_NormalMats[i];
         }
     }
 }
