@@ -40,8 +40,10 @@ public static class MissionScene
 
 	public static GameObject Root (string name, params Type[] components)
 	{
-		GameObject go = Make (name, null, components);
+		GameObject go = Make (name, null);
 		go.SetActive (false);
+		foreach (Type t in components)
+			go.AddComponent (t);
 		foreach (Component c in go.GetComponents<MonoBehaviour> ())
 			Fill (c);
 		return go;

@@ -173,7 +173,7 @@ public class ExternalInterfaceHandler : MonoBehaviour
 			break;
 		
 		case eBUTTON_CALL_STATE.ShowLeaderboard:
-			Debug.Log ("************* Show Achievement Success:");
+			Debug.Log ("************* Show Leaderboard Success:");
 			break;
 
 		case eBUTTON_CALL_STATE.SubmitScore:
@@ -235,9 +235,9 @@ public class ExternalInterfaceHandler : MonoBehaviour
 	{
 		string _description = "Buy";
 		if (buttonId == eBUTTON_CALL_STATE.Rate) {
-			_description = "Like Playing" + Application.productName + " Please Rate Us!!";
+			_description = "Like Playing " + Application.productName + " Please Rate Us!!";
 		} else if (buttonId == eBUTTON_CALL_STATE.FBShare) {
-			_description = "Like Playing" + Application.productName + " Please Share your happiness!!";
+			_description = "Like Playing " + Application.productName + " Please Share your happiness!!";
 		} else if (buttonId == eBUTTON_CALL_STATE.Discount) {
 			_description = "Get Special Discount of 50% OFF!!";
 		}else if (buttonId == eBUTTON_CALL_STATE.MoreGames) {

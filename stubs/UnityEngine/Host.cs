@@ -22,6 +22,10 @@ namespace UnityEngine
 			SceneManagement.SceneManager.Reset();
 			AudioListener.volume = 1f;
 			QualitySettings.SetQualityLevel(0);
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
+			SetScreen(1280, 720);
+			SetPlatform(RuntimePlatform.LinuxPlayer);
+			SetGraphicsMemory(2048);
 		}
 
 		public static void SetKey(KeyCode key, bool held) => Set("key:" + key, held);
