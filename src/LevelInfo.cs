@@ -78,6 +78,7 @@ public class LevelInfo : MonoBehaviour
 
 	IEnumerator Call_SniperWaveBase (float _delay)
 	{
+		yield return new WaitForSeconds (_delay);
 		for (int i = 0; i < SniperInfo.mlist_Animals.Count; i++) {
 			SniperInfo.mlist_Animals [i].mb_CanMove = true;
 			SniperInfo.mlist_Animals [i].m_AnimalState = AnimalBehaviour.e_AnimalState.Run;
