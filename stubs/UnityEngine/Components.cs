@@ -7,7 +7,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
@@ -85,7 +84,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool useGravity = true;
-		public bool isKinematic;
 		Vector3 m_Force, m_Torque;
 		public void AddForce(Vector3 force) => m_Force += force;
 		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
@@ -141,7 +139,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material material;
-		public Material sharedMaterial { get => material; set => material = value; }
 	}
 
 	public class MeshRenderer : Renderer { }

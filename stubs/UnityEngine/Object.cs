@@ -73,8 +73,6 @@ namespace UnityEngine
 			if (was != activeInHierarchy) Engine.ActiveChanged(this, value);
 		}
 
-		public bool CompareTag(string t) => tag == t;
-
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
 		{
@@ -157,7 +155,6 @@ namespace UnityEngine
 		public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 		public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-		public bool CompareTag(string t) => m_GameObject.tag == t;
 		public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
 		public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, options);
 		public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
@@ -200,7 +197,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) => Engine.s_Invokes.Add(new Engine.Invocation { m_Owner = this, m_Method = methodName, m_Time = Time.time + time });
 		public void CancelInvoke() => Engine.s_Invokes.RemoveAll(i => i.m_Owner == (object)this);
 		public void CancelInvoke(string methodName) => Engine.s_Invokes.RemoveAll(i => i.m_Owner == (object)this && i.m_Method == methodName);
-		public bool IsInvoking(string methodName) => Engine.s_Invokes.Exists(i => i.m_Owner == (object)this && i.m_Method == methodName);
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -210,8 +206,6 @@ namespace UnityEngine
 			Engine.Step(co);
 			return co;
 		}
-
-		public void StopAllCoroutines() => Engine.s_Coroutines.ForEach(c => { if (c.m_Owner == (object)this) c.m_Done = true; });
 
 		public static void print(object message) => Debug.Log(message);
 	}

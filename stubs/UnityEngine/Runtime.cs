@@ -7,18 +7,15 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup => unscaledTime;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float seconds)
 		{
 			frameCount++;
-			unscaledDeltaTime = seconds;
 			unscaledTime += seconds;
 			deltaTime = seconds * timeScale;
 			time += deltaTime;
@@ -26,7 +23,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
+			deltaTime = time = unscaledTime = 0f;
 			timeScale = 1f;
 			fixedDeltaTime = 0.02f;
 		}
@@ -70,17 +67,14 @@ namespace UnityEngine
 		}
 
 		static string Key(string name) => "key:" + (Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None);
-		public static bool GetKey(KeyCode key) => s_Held.Contains("key:" + key);
 		public static bool GetKey(string name) => s_Held.Contains(Key(name));
 		public static bool GetKeyDown(KeyCode key) => s_Down.Contains("key:" + key);
-		public static bool GetKeyDown(string name) => s_Down.Contains(Key(name));
 		public static bool GetMouseButton(int button) => s_Held.Contains("mouse:" + button);
 		public static bool GetMouseButtonDown(int button) => s_Down.Contains("mouse:" + button);
 		public static bool GetMouseButtonUp(int button) => s_Up.Contains("mouse:" + button);
 		public static bool GetButton(string name) => s_Held.Contains("button:" + name);
 		public static bool GetButtonDown(string name) => s_Down.Contains("button:" + name);
 		public static float GetAxisRaw(string name) => s_Axes.TryGetValue(name, out float v) ? v : 0f;
-		public static float GetAxis(string name) => GetAxisRaw(name);
 	}
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -94,7 +88,6 @@ namespace UnityEngine
 			Application.Raise(text, type);
 		}
 		public static void Log(object message) => Write(message, LogType.Log);
-		public static void LogWarning(object message) => Write(message, LogType.Warning);
 		public static void LogError(object message) => Write(message, LogType.Error);
 		public static void LogException(Exception e) => Write(e, LogType.Exception);
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
@@ -109,10 +102,7 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => s_Prefs[key] = value;
 		public static string GetString(string key, string defaultValue = "") => s_Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static void SetString(string key, string value) => s_Prefs[key] = value;
-		public static bool HasKey(string key) => s_Prefs.ContainsKey(key);
-		public static void DeleteKey(string key) => s_Prefs.Remove(key);
 		public static void DeleteAll() => s_Prefs.Clear();
-		public static void Save() { }
 	}
 
 	public enum RuntimePlatform { WindowsEditor, LinuxPlayer, Android, IPhonePlayer }
