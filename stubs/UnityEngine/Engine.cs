@@ -44,10 +44,7 @@ namespace UnityEngine
 		{
 			MethodInfo m = Find(b.GetType(), name);
 			if (m == null || m.GetParameters().Length != 0) return false;
-			object r = null;
-			try { r = m.Invoke(b, null); }
-			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-			if (r is IEnumerator e2 && b is MonoBehaviour mb) mb.StartCoroutine(e2);
+			Run(m, b, null);
 			return true;
 		}
 
@@ -281,9 +278,7 @@ namespace UnityEngine
 			due.Sort((a, b) => a.m_Time.CompareTo(b.m_Time));
 			foreach (Invocation i in due)
 			{
-				if (!s_Invokes.Remove(i) || !i.m_Owner) continue;
-				MethodInfo m = Find(i.m_Owner.GetType(), i.m_Method);
-				if (m != null && m.GetParameters().Length == 0) Run(m, i.m_Owner, null);
+				if (s_Invokes.Remove(i) && i.m_Owner) Call(i.m_Owner, i.m_Method);
 			}
 		}
 
