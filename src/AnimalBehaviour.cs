@@ -96,10 +96,10 @@ public class AnimalBehaviour : MonoBehaviour
 
     public void Apply_Damage(float _val, int _part)
     {
-        if (m_AnimalState == e_AnimalState.Died)
+        if (mf_HealthVal <= 0.0f)
             return;
         ApplyDamage(_val);
-        if (m_AnimalState == e_AnimalState.Died)
+        if (mf_HealthVal <= 0.0f)
         {
             mb_CanMove = false;
             GameManager._instance.scr_LevelInfo.Check_LevelTargets();
@@ -114,7 +114,8 @@ public class AnimalBehaviour : MonoBehaviour
 
     public void Make_Idle()
     {
-        m_AnimalState = e_AnimalState.Idle;
+        if (mf_HealthVal > 0.0f)
+            m_AnimalState = e_AnimalState.Idle;
         mb_CanMove = false;
         m_Agent.isStopped = true;
     }

@@ -152,7 +152,7 @@ public class ExternalInterfaceHandler : MonoBehaviour
 		Debug.Log ("SHOW TOAST SUCCESS :: " + description);
 	}
 	
-	private bool isSignedIn = false;
+	public bool isSignedIn = false;
 	
 	public virtual void OnPGSRelatedCalls (eBUTTON_CALL_STATE _touchState, int ScoreVal = 0)
 	{
@@ -203,12 +203,14 @@ public class ExternalInterfaceHandler : MonoBehaviour
 
 	public void OnSignedInResponse ()
 	{
-		
+		if (MenuHandler._instance)
+			MenuHandler._instance.OnSignedInResponse ();
 	}
 
 	public void OnSignedOutResponse ()
 	{
-		
+		if (MenuHandler._instance)
+			MenuHandler._instance.OnSignedOutResponse ();
 	}
 
 	public void OnVideoAdsViewSuccess (eVIDEO_ADS_STATE mRewardType)

@@ -215,6 +215,7 @@ public class InGameUIHandler : MonoBehaviour
 			AdManager.instance.ShowRewardVideo (_iLevelRewards, AdManager.RewardType.DoubleCoins);
 			break;
 		case "Btn_FreeGifts":
+			ExternalInterfaceHandler.Instance.OnExternalCallFromGame (eBUTTON_CALL_STATE.GiftBox);
 			break;
 		case "Btn_SniperTuto":
 			Show_Tuto (0, false);

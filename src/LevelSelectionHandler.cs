@@ -163,6 +163,7 @@ public class LevelSelectionHandler : MonoBehaviour
         {
             
             case "Btn_UALevels":
+                AdManager.instance.BuyItem(2, true);
                 break;
         }
     }

@@ -100,7 +100,10 @@ public class MenuHandler : MonoBehaviour
     }
     void CheckSignInState()
     {
-       
+        if (ExternalInterfaceHandler.Instance.isSignedIn)
+            OnSignedInResponse();
+        else
+            OnSignedOutResponse();
     }
     #endregion
 
@@ -150,6 +153,7 @@ public class MenuHandler : MonoBehaviour
                 AdManager.instance.ShowAchievements();
                 break;
             case "Btn_SignIn":
+                ExternalInterfaceHandler.Instance.OnPGSRelatedCalls(eBUTTON_CALL_STATE.SignIn);
                 break;
             case "Btn_Sound":
                 Sound_Manager._instance.ChangeSoundState();
@@ -161,6 +165,7 @@ public class MenuHandler : MonoBehaviour
                 AdManager.instance.ShowRewardVideo(1000, AdManager.RewardType.Coins);
                 break;
             case "Btn_Promo":
+                ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.PromoCode);
                 break;
           case "Btn_LSBack":
                 StartCoroutine(Enable_UIObj(0));

@@ -586,7 +586,9 @@ public class LevelTests : GameTest
 	[Fact]
 	public void AlertedAnimal_FleesOverTheGround_DiesOnceAtZeroAndIsCountedOnce ()
 	{
-		Play ();
+		GameManager gm = Mission ();
+		Animal (LevelManager._instance.mg_Levels [0].GetComponent<LevelInfo> ().SniperInfo.mg_AnimalsObj.transform, new Vector3 (5, 0, 20));
+		Begin ();
 		AnimalBehaviour deer = Deer;
 		Aim (5);
 		Fire ();
@@ -605,6 +607,13 @@ public class LevelTests : GameTest
 		Assert.False (deer.m_Agent.enabled);
 		Assert.Equal (at, deer.transform.position);
 		Assert.Equal ("1", Hud.Text_CurrentTargets.text);
+		deer.transform.position = new Vector3 (0, 0, 20);
+		Aim (0);
+		Fire ();
+		Host.Run (3f);
+		Assert.Equal ("1", Hud.Text_CurrentTargets.text);
+		Assert.Equal (S.GamePlay, gm.m_GameState);
+		Assert.Equal (AnimalBehaviour.e_AnimalState.Died, deer.m_AnimalState);
 	}
 
 	[Fact]

@@ -248,8 +248,9 @@ public class MenuTests : GameTest
 		Menu ();
 		OpenLevels ();
 		m_Sel.Select_Level (4);
+		m_Sel.OnBtnClick ("Btn_UALevels");
 		Host.Frame ();
-		Contains ("AdManager: purchase of item 2 not paid, nothing unlocked", m_Log);
+		Equal (2, Count ("AdManager: purchase of item 2 not paid, nothing unlocked"));
 		Equal ((3, 1), (SV.mi_UnlockedLevels, SV.mi_CurrentLevel));
 		True (m_Sel.mlist_Locks [3].enabled);
 		Equal ("0_Menu", SV._sSceneToLoad);
@@ -420,11 +421,26 @@ public class MenuTests : GameTest
 		InRange (int.Parse (ext.getStringForPopUps (B.MoreGames)), 1, 4);
 		Equal (new [] { true, false, false, false }, new [] { B.SignIn, B.Rate, B.FBShare, B.Discount }.Select (ext.getSocialButtonStatus));
 		Equal (new [] { true, false, true, false }, new [] { (B.Rate, 2), (B.Rate, 5), (B.FBShare, 5), (B.FBShare, 2) }.Select (p => ext.getRateShareStatus (p.Item1, p.Item2)));
-		FieldInfo signedIn = typeof(ExternalInterfaceHandler).GetField ("isSignedIn", BindingFlags.NonPublic | BindingFlags.Instance);
 		ext.OnPGSRelatedCalls (B.SignIn);
-		True ((bool)signedIn.GetValue (ext));
+		True (ext.isSignedIn);
 		ext.OnPGSRelatedCalls (B.SignIn);
-		False ((bool)signedIn.GetValue (ext));
+		False (ext.isSignedIn);
+	}
+
+	[Fact]
+	public void SignIn_TapsToggleTheSprites_ANewMenuShowsTheState ()
+	{
+		Menu ();
+		m_Menu.OnBtnClick ("Btn_SignIn");
+		Equal ((false, true), (m_Menu.spr_SignIn.activeSelf, m_Menu.spr_SignOut.activeSelf));
+		m_Menu.OnBtnClick ("Btn_SignIn");
+		Equal ((true, false), (m_Menu.spr_SignIn.activeSelf, m_Menu.spr_SignOut.activeSelf));
+		m_Menu.OnBtnClick ("Btn_SignIn");
+		SceneManager.LoadScene ("0_Menu");
+		Host.Frame ();
+		Menu ();
+		Host.Run (0.1f);
+		Equal ((false, true), (m_Menu.spr_SignIn.activeSelf, m_Menu.spr_SignOut.activeSelf));
 	}
 
 	[Fact]
@@ -432,8 +448,11 @@ public class MenuTests : GameTest
 	{
 		SV.mi_TotalCoins = 100;
 		Menu ();
-		foreach (string b in new [] { "Btn_MG", "Btn_LB", "Btn_Ach", "Btn_FreeCash" })
+		foreach (string b in new [] { "Btn_MG", "Btn_LB", "Btn_Ach", "Btn_FreeCash", "Btn_Promo" })
 			m_Menu.OnBtnClick (b);
+		M ("UI", null, typeof(InGameUIHandler)).GetComponent<InGameUIHandler> ().OnBtnClick ("Btn_FreeGifts");
+		Contains ("************* PROMO CODE Success:", m_Log);
+		Contains ("************* Gift Box Success:", m_Log);
 		Contains ("************* MORE GAMES Success:", m_Log);
 		Contains ("************* Show Leaderboard Success:", m_Log);
 		Contains ("************* Show Achievement Success:", m_Log);
