@@ -154,7 +154,8 @@ public static class MissionScene
 		Fill (shooter.Bullet.GetComponent<BulletControl> ());
 		shooter.BulletPosition = Make ("BulletPosition", cam.transform).transform;
 		shooter.CameraPosition = new [] { Make ("CamPos0", cam.transform).transform, Make ("CamPos1", cam.transform).transform };
-		shooter.inaccuracy = 0.01f;
+		shooter.spreadNormal = 0.01f;
+		shooter.spreadAim = 0.005f;
 		shooter.DelayForShoot = 0.5f;
 		shooter.Is_ReadyShoot = true;
 		Fill (shooter);

@@ -71,12 +71,12 @@ public class AnimalBehaviour : MonoBehaviour
         // The animator integer is the enum's position (Idle 0 to Died 6), so reordering
         // e_AnimalState changes which animation plays.
         m_Animator.SetInteger("AnimCount", (int)m_AnimalState);
-        if (mb_Alerted && mb_CanMove)
+        if (mb_Alerted && mb_CanMove && mf_HealthVal > 0.0f)
         {
             // A new spot is picked once within 5 units of the current destination.
             if (m_Agent.remainingDistance < 5f)
             {
-                m_Agent.speed = mf_WalkSpeed;
+                m_Agent.speed = mf_RunSpeed;
                 m_AnimalState = e_AnimalState.Run;
                 Vector3 randomDirection = Random.insideUnitSphere * 100.0f;
                 randomDirection += transform.position;

@@ -70,7 +70,6 @@ public class BulletControl : MonoBehaviour {
 	{
 		if (onHit)
 			return;
-		onHit = true;
 		OnHitWithAI(_col);
 	}
 

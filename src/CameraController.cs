@@ -136,8 +136,6 @@ public class CameraController : MonoBehaviour {
 			rotationX +=Input.acceleration.x *sensitivityX/5;
 			rotationY +=(Input.acceleration.y+0.35f) *sensitivityY/5;
 			
-			// Tilt mode writes no rotation below, so these values only take effect if the mode
-			// changes to 1 or 3.
 			rotationX = Mathf.Clamp(rotationX, _minXAngle+_targetFieldOfView/20, _maxXAngle+_targetFieldOfView/20);
 			rotationY = Mathf.Clamp(rotationY, _minYAngle+_targetFieldOfView/20, _maxYAngle+_targetFieldOfView/20);
 
@@ -205,7 +203,7 @@ public class CameraController : MonoBehaviour {
 		transform.localEulerAngles = relativePos;
 		
 		}
-	if(GameVar.GameControlles==1)
+	if(GameVar.GameControlles==1 || GameVar.GameControlles==2)
 		{
 			Vector3 relativePos = new Vector3 (-FinalRotWithLerp.y+extraXVal, FinalRotWithLerp.x+extraYVal, 0);
 			

@@ -210,7 +210,7 @@ public class CameraControllesAssaults : MonoBehaviour {
 				transform.localEulerAngles = relativePos;
 				
 			}
-			if(GameVar.GameControlles==1)
+			if(GameVar.GameControlles==1 || GameVar.GameControlles==2)
 			{
 				Vector3 relativePos = new Vector3 (-FinalRotWithLerp.y+extraXVal, FinalRotWithLerp.x+extraYVal, 0);
 				

@@ -195,7 +195,7 @@ public class GenericShooter_Assault : MonoBehaviour
             fire();
         }
 
-        if(Is_Fire && Is_ReadyShoot)
+        if(Is_Fire && Is_ReadyShoot && canfire && isreloading == false)
         {
             fire();
         }
@@ -237,8 +237,7 @@ public class GenericShooter_Assault : MonoBehaviour
 		anim.SetBool("twohanded", twohanded);
 		
 		RayCastFire_Assault ray = rayfirer.GetComponent<RayCastFire_Assault>();
-		// These values reach the ray only here. Later inaccuracy changes made in Update are not
-		// passed on.
+		// These values reach the ray here; fire passes on the spread that Update sets.
 		ray.inaccuracy = inaccuracy;
 		ray.damage = damage;
 		ray.range = range;
@@ -247,8 +246,7 @@ public class GenericShooter_Assault : MonoBehaviour
 		
 		GetComponent<Animator>().SetInteger("AnimCount", 0);
 		
-		// If a reload is in progress, reload runs again and takes another magazine from the
-		// reserve.
+		// If a reload is in progress, reload resumes it without taking another magazine.
 		if (isreloading == true)
 		{
 			reload();
@@ -302,6 +300,7 @@ public class GenericShooter_Assault : MonoBehaviour
 			}
 
 			RayCastFire_Assault ray = rayfirer.GetComponent<RayCastFire_Assault>();
+			ray.inaccuracy = inaccuracy;
 
             ray.SendMessage("fire", SendMessageOptions.DontRequireReceiver);
 			
@@ -335,8 +334,9 @@ public class GenericShooter_Assault : MonoBehaviour
 
     public void reload()
 	{
-		// audioTime was sampled from the previous clip at the start of Update. The reload sound
-		// starts at that offset.
+		// A reload already under way resumes its sound at the offset sampled at the start of
+		// Update; its rounds are already in.
+		bool resume = isreloading;
 		float audioPos = audioTime;
 		StartCoroutine(setreload(1.35f));
 		StartCoroutine(deactivateShell(1.5f));
@@ -344,11 +344,13 @@ public class GenericShooter_Assault : MonoBehaviour
 		myAudioSource.clip = reloadSound;
 		myAudioSource.loop = false;
 		myAudioSource.volume = 1;
-		myAudioSource.time = audioPos;
+		myAudioSource.time = resume ? audioPos : 0;
 		myAudioSource.Play();
 		
 		GetComponent<Animator>().SetInteger("AnimCount", 2);
         Invoke("ReloadClip", 0.75f);
+		if (resume)
+			return;
 		// Unity's Clamp returns min when value equals min, unless value exceeds max. So
 		// ammoToReload only shrinks when the reserve is smaller: 20 with ammo 12 gives 12. The
 		// lowered value is kept for every later reload and shown in the count.

@@ -160,6 +160,7 @@ public class InGameUIHandler : MonoBehaviour
 					iTween.Stop (im_XRayFill.gameObject);
 				} else if (!GameManager._instance.mb_XRayOn) {
 					GameManager._instance.scr_LevelInfo.Call_XRayMode (true);
+					iTween.Stop (im_XRayFill.gameObject);
 					Fill_XRay (true, im_XRayFill.fillAmount);
 					Camera.main.GetComponent<CameraFilterPack_Colors_Adjust_ColorRGB> ().enabled = true;
 				}

@@ -86,9 +86,9 @@ public class LevelDetails : MonoBehaviour
 		else 
 		{
 			Debug.Log ("---- Call Inapp");
+			return;
 		}
-		// The gun type is set even for a locked level; a level in neither list keeps the previous
-		// type.
+		// A level in neither list keeps the previous type.
 		if (StaticVariables._iSniperLevels.Contains (mi_LevelNum)) {
 			StaticVariables.mi_Guntype = 1;
 		}

@@ -66,8 +66,8 @@ public class LevelInfo : MonoBehaviour
 
 	void Start ()
 	{
-		// Wave-based sniper levels hold every animal, then after 2 s free them one by one at 4 to
-		// 5 s apart (int Random.Range excludes 6).
+		// Wave-based sniper levels hold every animal, then after 2 s free the living ones one by
+		// one at 4 to 5 s apart (int Random.Range excludes 6).
 		if (SniperInfo.mb_WaveBased) {
 			for (int i = 0; i < SniperInfo.mlist_Animals.Count; i++) {
 				SniperInfo.mlist_Animals [i].mb_CanMove = false;
@@ -80,6 +80,8 @@ public class LevelInfo : MonoBehaviour
 	{
 		yield return new WaitForSeconds (_delay);
 		for (int i = 0; i < SniperInfo.mlist_Animals.Count; i++) {
+			if (SniperInfo.mlist_Animals [i].mf_HealthVal <= 0)
+				continue;
 			SniperInfo.mlist_Animals [i].mb_CanMove = true;
 			SniperInfo.mlist_Animals [i].m_AnimalState = AnimalBehaviour.e_AnimalState.Run;
 			yield return new WaitForSeconds (Random.Range (4, 6));

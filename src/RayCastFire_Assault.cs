@@ -64,6 +64,7 @@ public class RayCastFire_Assault : MonoBehaviour
 		{
 
 			#region Targeting Animal Name Display
+			InGameUIHandler._instance.DisplayName(string.Empty);
 
 			// Species tags are checked before organ names, so an organ object with a species tag
 			// shows the species name. The match is a substring match, so tags only need to contain
@@ -71,7 +72,7 @@ public class RayCastFire_Assault : MonoBehaviour
 			if (Updatehit.transform.tag.Contains("Deer_"))
 			{
 				// The name is shown only while the parent AnimalBehaviour has health above zero,
-				// so a dead animal leaves the previous text in place.
+				// so a dead animal shows none.
 				if (Updatehit.transform.GetComponentInParent<AnimalBehaviour>().mf_HealthVal > 0)
 					InGameUIHandler._instance.DisplayName("[Deer]");
 			}

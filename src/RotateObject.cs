@@ -11,9 +11,9 @@ public class RotateObject : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // The rotation axis is the object's current up vector; mb_ZAxis is not read here. The rate
-        // is RoteationSpeed degrees per second.
-        transform.Rotate(transform.up * RoteationSpeed * Time.deltaTime);
+        // The rotation axis is the object's own up; mb_ZAxis is not read here. The rate is
+        // RoteationSpeed degrees per second.
+        transform.Rotate(Vector3.up * RoteationSpeed * Time.deltaTime);
    }
 
   

@@ -29,9 +29,13 @@ public class Sound_Manager : MonoBehaviour
 
     void Awake()
     {
+        // The manager persists across scenes, so a copy in a scene loaded again gives way to it.
+        if (_instance)
+        {
+            Destroy(gameObject);
+            return;
+        }
         _instance = this;
-        // The manager persists across scenes, so a copy placed in a later scene overwrites
-        // _instance.
         DontDestroyOnLoad(this);
         for (int i = 0; i < this.transform.childCount; i++)
         {

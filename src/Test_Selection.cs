@@ -1,15 +1,16 @@
 using UnityEngine;
+using System.Linq;
 
 public class Test_Selection : MonoBehaviour {
 
 	/// <summary>
-	/// Even levels pick gun type 2 and the assault scene, odd levels type 1 and the sniper scene;
-	/// both go through the loading scene.
+	/// Assault levels pick gun type 2 and the assault scene, the others type 1 and the sniper
+	/// scene; both go through the loading scene.
 	/// </summary>
 	public void SelectLevel(int _num)
 	{
 		StaticVariables.mi_CurrentLevel = _num;
-		if (_num % 2 == 0) {
+		if (StaticVariables._iAssaultLevels.Contains (_num)) {
 			Debug.Log ("---- Level == "+_num);
 	
 				StaticVariables.mi_Guntype =2;

@@ -227,9 +227,9 @@ public class genericShooter : MonoBehaviour
             fire();
         }
 
-        // Held fire input repeats shots. Each shot is gated by Is_ReadyShoot, which OnShoot
-        // restores after DelayForShoot.
-        if (Is_Fire == true && Is_ReadyShoot == true)
+        // Held fire input repeats shots while firing is allowed. Each shot is gated by
+        // Is_ReadyShoot, which OnShoot restores after DelayForShoot.
+        if (Is_Fire == true && Is_ReadyShoot == true && canfire && !isreloading)
         {
             fire();
         }
@@ -276,8 +276,7 @@ public class genericShooter : MonoBehaviour
 
         raycastfire rfire = rayfirer.GetComponent<raycastfire>();
 
-        // These values are copied once per onstart. Later changes to inaccuracy from aiming reach
-        // raycastfire only when onstart runs again.
+        // These values are copied once per onstart; fire passes on the spread that aiming sets.
         rfire.inaccuracy = inaccuracy;
         rfire.damage = damage;
         rfire.range = range;
@@ -339,6 +338,7 @@ public class genericShooter : MonoBehaviour
             }
 
             raycastfire ray = rayfirer.GetComponent<raycastfire>();
+            ray.inaccuracy = inaccuracy;
             // Delivered by name to the private raycastfire.fire. Because no receiver is required,
             // renaming that method stops shots without an error.
             ray.SendMessage("fire", SendMessageOptions.DontRequireReceiver);
@@ -377,6 +377,8 @@ public class genericShooter : MonoBehaviour
         if (!GetComponent<Animation>().isPlaying && canreload)
 
         {
+            // A reload already under way resumes its sound; its rounds are already in.
+            bool resume = isreloading;
             float audiotimer = audioTime;
 
             // This is the resume point. Example: a 2 s reload at progress 0.25 gives waitTime 0.5,
@@ -395,14 +397,15 @@ public class genericShooter : MonoBehaviour
             myAudioSource.clip = reloadSound;
             myAudioSource.loop = false;
             myAudioSource.volume = 1;
-            myAudioSource.time = audiotimer;
+            myAudioSource.time = resume ? audiotimer : 0;
             myAudioSource.Play();
 
             GetComponent<Animation>()[reloadAnim.name].time = waitTime;
 
             GetComponent<Animation>().Play(reloadAnim.name);
 
-
+            if (resume)
+                return;
 
             // ammos
 

@@ -161,7 +161,7 @@ public class playercontroller : MonoBehaviour
                 myAudioSource.Play();
             }
         }
-        else
+        else if (!isenabled)
             thisCharacterController.enabled = false; 
 
     }

@@ -47,6 +47,7 @@ public class raycastfire : MonoBehaviour {
         {
             // Tags are tested before object names, so organ labels appear only for colliders whose
             // tags match no animal. A label appears only while the animal has health left.
+            InGameUIHandler._instance.DisplayName("");
             if (Updatehit.transform.tag.Contains("Deer_"))
             {
                 if (Updatehit.transform.GetComponentInParent<AnimalBehaviour>().mf_HealthVal > 0)

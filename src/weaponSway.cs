@@ -36,9 +36,8 @@ public class weaponSway : MonoBehaviour
 
 
         
-        // Camera turn speed in degrees per second. Euler angles wrap at 360, so crossing that
-        // boundary gives a large jump that the clamp below limits.
-        Vector3 deltaRotation = (myCamera.transform.eulerAngles - prevRotation) / Time.deltaTime;
+        // Camera turn speed in degrees per second, taken the short way across the 360 wrap.
+        Vector3 deltaRotation = new Vector3(Mathf.DeltaAngle(prevRotation.x, myCamera.transform.eulerAngles.x), Mathf.DeltaAngle(prevRotation.y, myCamera.transform.eulerAngles.y), 0) / Time.deltaTime;
 
         // Store parent rotation into a variable so we can get the delta rotation next frame.
         prevRotation = myCamera.transform.eulerAngles;

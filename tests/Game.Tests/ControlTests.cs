@@ -133,7 +133,7 @@ public class ControlTests : GameTest
 	}
 
 	[Fact]
-	public void Touch_DragsWithFingerThatBegan_TiltAddsWithinLimitsWithoutTurning()
+	public void Touch_DragsWithFingerThatBegan_TiltAddsWithinLimitsAndTurns()
 	{
 		SetPlatform(P.Android);
 		Transform cam = Rig();
@@ -146,7 +146,6 @@ public class ControlTests : GameTest
 		Finger(2, TouchPhase.Moved, 0, 0);
 		Equal(new[] { 27f, -3.5f, 27f, -2f }, Rot());
 		InRange(cam.localEulerAngles.y, 0.5f, 27f);
-		Quaternion before = cam.localRotation;
 		GameVar.GameControlles = 2;
 		SetAcceleration(V(-0.5f, -0.35f));
 		Run(4 / 60f);
@@ -154,7 +153,12 @@ public class ControlTests : GameTest
 		SetAcceleration(V(-1, 1));
 		Run(1);
 		Equal(new[] { -7f, 8f, -7f, 8f }, Rot());
-		Equal(before, cam.localRotation);
+		InRange(cam.localEulerAngles.y, 353f, 358f);
+		InRange(cam.localEulerAngles.x, 352f, 358f);
+		S.enabled = false;
+		SetAcceleration(V(1, -1.35f));
+		Run(1);
+		InRange(cam.localEulerAngles.y, 5f, 13f);
 	}
 
 	[Fact]
@@ -220,6 +224,7 @@ public class ControlTests : GameTest
 		Run(1);
 		InRange(p.transform.position.x, 3.8f, 4.2f);
 		InRange(p.transform.position.z, -0.1f, 0.1f);
+		True(p.GetComponent<CharacterController>().enabled);
 		Equal(4f, Speed(p), 2);
 		Same(p.footSounds[0], p.myAudioSource.clip);
 	}
@@ -244,10 +249,11 @@ public class ControlTests : GameTest
 	}
 
 	[Fact]
-	public void AutoMove_KeepsControllerOnStepsToSpeed8_ZeroHitPointsDestroy()
+	public void DisabledPlayer_ControllerOffUntilAutoMoveStepsToSpeed8_ZeroHitPointsDestroy()
 	{
 		var p = Walker();
 		var cc = p.GetComponent<CharacterController>();
+		p.isenabled = false;
 		Run(1.2f);
 		False(cc.enabled || p.myAudioSource.isPlaying);
 		p.mb_AutoMove = true;

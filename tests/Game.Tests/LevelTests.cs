@@ -179,10 +179,31 @@ public class LevelTests : GameTest
 		Assert.False (Hud.mg_Tuto [0].activeSelf);
 		Assert.Equal (0, gun.currentammo);
 		Assert.Equal (40, Deer.mf_HealthVal);
+		Assert.Equal (gun.spreadAim, raycastfire._instance.inaccuracy);
 		Host.Run (0.5f);
 		Assert.Equal (1, Spawned.Count);
 		Assert.Equal (20, gun.currentammo);
 		Assert.Equal (180, gun.ammo);
+	}
+
+	[Fact]
+	public void SniperHeldFireStopsOnRetract_ReturnMidReloadTakesNoSecondMagazine ()
+	{
+		Play ();
+		genericShooter gun = genericShooter.myScript;
+		Aim (5);
+		GameManager._instance.CheckFire (true);
+		Host.Frame ();
+		gun.SendMessage ("doRetract");
+		Host.Run (1.5f);
+		Assert.Equal (19, gun.currentammo);
+		gun.SendMessage ("doNormal");
+		GameManager._instance.CheckFire (false);
+		gun.currentammo = 0;
+		Host.Run (1f);
+		gun.SendMessage ("doNormal");
+		Host.Frame ();
+		Assert.Equal ((20, 180), (gun.currentammo, gun.ammo));
 	}
 
 	[Fact]
@@ -215,7 +236,7 @@ public class LevelTests : GameTest
 		Deer.mf_HealthVal = 0;
 		p.tag = "Deer_Body";
 		Host.Frame ();
-		Assert.Equal ("[Heart]", Hud.Text_DisplayName.text);
+		Assert.Equal ("", Hud.Text_DisplayName.text);
 	}
 
 	[Fact]
@@ -308,12 +329,14 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void OrganShot_BulletDealsTheOrganTaggedPartItsDamage ()
+	public void OrganShot_BulletEnteringTheOrganTaggedPartDealsItsDamage ()
 	{
 		GameManager gm = Play ();
-		Part (Deer, "Heart", "Deer_Heart");
+		GameObject heart = Part (Deer, "Heart", "Deer_Heart");
 		Fire ();
-		UntilDeerDies ();
+		Host.Run (0.2f);
+		CameraSmoothFollow._instance.target.SendMessage ("OnTriggerEnter", heart.GetComponent<BoxCollider> ());
+		Assert.Equal (0, Deer.mf_HealthVal);
 		Assert.Equal (1, raycastfire._instance.mi_HeartShots);
 		Assert.Equal (S.LC, gm.m_GameState);
 	}
@@ -380,6 +403,24 @@ public class LevelTests : GameTest
 		ZoomSlider.myScript.Btn_Zoom ();
 		Host.Run (2f);
 		Assert.True (gun.PointerOnScreen.activeSelf);
+	}
+
+	[Fact]
+	public void AssaultHeldFireStopsOnRetract_ReturnMidReloadTakesNoSecondMagazine ()
+	{
+		GameManager gm = Assault ();
+		Begin ();
+		GenericShooter_Assault gun = GenericShooter_Assault.myScript;
+		gm.CheckFire (true);
+		Host.Frame ();
+		gun.SendMessage ("doRetract");
+		Host.Run (1f);
+		Assert.Equal ("19 / 20", Hud.Text_BulletCount.text);
+		Hud.OnBtnClick ("Btn_AssaultReload");
+		gun.SendMessage ("doNormal");
+		Host.Frame ();
+		Assert.Equal ("20 / 20", Hud.Text_BulletCount.text);
+		Assert.Equal (180, gun.ammo);
 	}
 
 	[Fact]
@@ -594,7 +635,7 @@ public class LevelTests : GameTest
 		Fire ();
 		Host.Run (1f);
 		Assert.Equal (AnimalBehaviour.e_AnimalState.Run, deer.m_AnimalState);
-		Assert.Equal (3, Vector3.Distance (new Vector3 (0, 0, 20), deer.transform.position), 1);
+		Assert.Equal (6, Vector3.Distance (new Vector3 (0, 0, 20), deer.transform.position), 1);
 		Assert.Equal (0, deer.m_Agent.destination.y);
 		deer.Apply_Damage (60, 4);
 		Assert.Equal (40, deer.mf_HealthVal);
@@ -617,23 +658,27 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void WaveBasedLevel_HoldsItsAnimalsFor2sThenReleasesThemOneByOne ()
+	public void WaveBasedLevel_HoldsItsAnimalsFor2sThenReleasesTheLivingOneByOne ()
 	{
 		Mission ();
 		LevelInfo info = LevelManager._instance.mg_Levels [0].GetComponent<LevelInfo> ();
 		info.SniperInfo.mb_WaveBased = true;
 		Animal (info.SniperInfo.mg_AnimalsObj.transform, new Vector3 (5, 0, 20));
+		Animal (info.SniperInfo.mg_AnimalsObj.transform, new Vector3 (-5, 0, 20));
 		Begin ();
 		List<AnimalBehaviour> a = info.SniperInfo.mlist_Animals;
-		Assert.Equal ("2", Hud.Text_TtlTargets.text);
+		Assert.Equal ("3", Hud.Text_TtlTargets.text);
 		Host.Run (0.5f);
 		Assert.False (a [0].mb_CanMove || a [1].mb_CanMove);
 		Host.Run (1f);
 		Assert.True (a [0].mb_CanMove);
 		Assert.Equal (AnimalBehaviour.e_AnimalState.Run, a [0].m_AnimalState);
 		Assert.False (a [1].mb_CanMove);
+		a [1].Apply_Damage (100, 0);
 		Host.Run (5f);
-		Assert.True (a [1].mb_CanMove);
+		Assert.True (a [2].mb_CanMove);
+		Assert.False (a [1].mb_CanMove);
+		Assert.Equal (AnimalBehaviour.e_AnimalState.Died, a [1].m_AnimalState);
 	}
 
 	[Fact]

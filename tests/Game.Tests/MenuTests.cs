@@ -163,7 +163,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void BtnSound_SavesFlippedStatusAndVolume_LabelsFollow ()
+	public void BtnSound_SavesFlippedStatusAndVolume_LabelsFollow_OneManagerAcrossMenuLoads ()
 	{
 		Menu ();
 		m_Menu.OnBtnClick ("Btn_Sound");
@@ -175,6 +175,11 @@ public class MenuTests : GameTest
 		Host.Run (0.15f);
 		Equal ((1, 1f), (PlayerPrefs.GetInt ("SC_Sound", -1), AudioListener.volume));
 		Equal ((true, false), (m_Menu.Text_SoundOn.activeSelf, m_Menu.Text_SoundOff.activeSelf));
+		Sound_Manager sounds = Sound_Manager._instance;
+		SceneManager.LoadScene ("0_Menu");
+		Host.Frame ();
+		Menu ();
+		Same (sounds, Sound_Manager._instance);
 	}
 
 	[Fact]
@@ -310,7 +315,7 @@ public class MenuTests : GameTest
 		c [1].SelectLevel ();
 		Equal (("Boss", Color.yellow), (c [0].Text_Difficulty.text, c [0].Text_Difficulty.color));
 		c [2].SelectLevel ();
-		Equal (3, SV.mi_CurrentLevel);
+		Equal ((3, 1), (SV.mi_CurrentLevel, SV.mi_Guntype));
 		Equal (new [] { "Mission 3", "30 %", "Boss" }, Panel (c [2]));
 		SV.mi_UnlockedLevels = 5;
 		c [2].Check_Lock ();
@@ -318,13 +323,13 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void QuickPick_EvenAssaultOddSniper_ViaLoadingScene ()
+	public void QuickPick_GunAndSceneByTheLevelLists_ViaLoadingScene ()
 	{
 		Test_Selection pick = M ("Pick", null, typeof(Test_Selection)).GetComponent<Test_Selection> ();
+		pick.SelectLevel (5);
+		Equal ((5, 2, "Assault_Forest"), (SV.mi_CurrentLevel, SV.mi_Guntype, SV._sSceneToLoad));
 		pick.SelectLevel (4);
-		Equal ((4, 2, "Assault_Forest"), (SV.mi_CurrentLevel, SV.mi_Guntype, SV._sSceneToLoad));
-		pick.SelectLevel (7);
-		Equal ((7, 1, "Sniper_Forest"), (SV.mi_CurrentLevel, SV.mi_Guntype, SV._sSceneToLoad));
+		Equal ((4, 1, "Sniper_Forest"), (SV.mi_CurrentLevel, SV.mi_Guntype, SV._sSceneToLoad));
 		Host.Frame ();
 		Equal ("LoadingScene", Scene);
 	}
