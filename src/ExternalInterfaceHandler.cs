@@ -24,8 +24,7 @@ public class ExternalInterfaceHandler : MonoBehaviour
 				GameObject _mGo = new GameObject ();
 				_mGo.name = "ExternalInterfaceHandler";
 				DontDestroyOnLoad (_mGo);
-			
-				System.Type t = System.Type.GetType ("AndroidExternalInterfaceHandler");
+
 				mInstance = _mGo.AddComponent<ExternalInterfaceHandler> ();
 				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			}
@@ -228,9 +227,7 @@ public class ExternalInterfaceHandler : MonoBehaviour
 
 	public virtual string getStringForBuyButtons (int buttonId)
 	{
-		string _description = "Buy";
-		
-		return _description;
+		return "Buy";
 	}
 
 	public virtual string getStringForPopUps (eBUTTON_CALL_STATE buttonId)

@@ -124,7 +124,7 @@ public class GameManager : MonoBehaviour {
 
 	public void Set_InitialProperties(){
 		if(Sound_Manager._instance){
-			Sound_Manager._instance.Sound_PlayBG.GetComponent<AudioSource>().Play();
+			Sound_Manager._instance.Sound_PlayBG.Play();
 		}
 		// Guntype 1 selects a sniper. Any other value selects an assault gun.
 		if(StaticVariables.mi_Guntype == 1){

@@ -386,7 +386,7 @@ public class GenericShooter_Assault : MonoBehaviour
     IEnumerator ejectshell(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
-        GameObject shellInstance = (GameObject)Instantiate(shell, shellPos.transform.position, shellPos.transform.rotation);
+        GameObject shellInstance = Instantiate(shell, shellPos.transform.position, shellPos.transform.rotation);
 
         shellInstance.GetComponent<Rigidbody>().AddRelativeForce(20, 80, 0);
         shellInstance.GetComponent<Rigidbody>().AddRelativeTorque(35, 45, 0);

@@ -397,8 +397,7 @@ public class InGameUIHandler : MonoBehaviour
 	{
 		// Random.Range with ints excludes the upper bound, so any sprite index is valid; an empty
 		// array throws.
-		int _itemp = Random.Range (0, spr_scratches.Length);
-		im_Scratch.sprite = spr_scratches [_itemp];
+		im_Scratch.sprite = spr_scratches [Random.Range (0, spr_scratches.Length)];
 		iTween.ValueTo (im_Scratch.gameObject, iTween.Hash ("from", 0, "to", 1, "Time", .75f, "easetype", iTween.EaseType.linear, "OnUpdate", "FillScratch", "OnCompleteTarget", gameObject, "onupdatetarget", gameObject));
 	}
 

@@ -213,12 +213,12 @@ public class LevelInfo : MonoBehaviour
 			GameManager._instance.mb_XRayOn = true;
 			// Only sniper animals change shader; assault dinos are left as they are.
 			for (int i = 0; i < SniperInfo.mlist_Animals.Count; i++) {
-				SniperInfo.mlist_Animals [i].GetComponent<AnimalBehaviour> ().Set_TransparancyShader ();
+				SniperInfo.mlist_Animals [i].Set_TransparancyShader ();
 			}
 		} else {
 			GameManager._instance.mb_XRayOn = false;
 			for (int i = 0; i < SniperInfo.mlist_Animals.Count; i++) {
-				SniperInfo.mlist_Animals [i].GetComponent<AnimalBehaviour> ().Set_NormalShader ();
+				SniperInfo.mlist_Animals [i].Set_NormalShader ();
 			}
 		}
 	}

@@ -114,7 +114,7 @@ public class LevelSelectionHandler : MonoBehaviour
     {
         if (Sound_Manager._instance)
         {
-            Sound_Manager._instance.Sound_Button.GetComponent<AudioSource>().Play();
+            Sound_Manager._instance.Sound_Button.Play();
         }
         // Level numbers are 1-based, so a level is playable when _val is at most the unlocked
         // count.
@@ -157,7 +157,7 @@ public class LevelSelectionHandler : MonoBehaviour
     {
         if (Sound_Manager._instance)
         {
-            Sound_Manager._instance.Sound_Button.GetComponent<AudioSource>().Play();
+            Sound_Manager._instance.Sound_Button.Play();
         }
         switch (_str)
         {

@@ -59,7 +59,7 @@ public class MenuHandler : MonoBehaviour
 
         if (Sound_Manager._instance)
         {
-            Sound_Manager._instance.Sound_Menu.GetComponent<AudioSource>().Play();
+            Sound_Manager._instance.Sound_Menu.Play();
         }
     }
 
@@ -112,7 +112,7 @@ public class MenuHandler : MonoBehaviour
     {
         if (Sound_Manager._instance)
         {
-            Sound_Manager._instance.Sound_Button.GetComponent<AudioSource>().Play();
+            Sound_Manager._instance.Sound_Button.Play();
         }
         switch (_str)
         {

@@ -460,7 +460,7 @@ public class genericShooter : MonoBehaviour
         yield return new WaitForSeconds(waitTime);
 
 
-        GameObject shellInstance = (GameObject)Instantiate(this.shell, shellPos.transform.position, shellPos.transform.rotation);
+        GameObject shellInstance = Instantiate(this.shell, shellPos.transform.position, shellPos.transform.rotation);
         // Force and torque are relative to the spawn rotation, so the shellPos orientation sets
         // the ejection direction.
         shellInstance.GetComponent<Rigidbody>().AddRelativeForce(20, 80, 0);
@@ -513,7 +513,7 @@ public class genericShooter : MonoBehaviour
         }
         isBulletMoving = true;
 
-        GameObject Bullet_ = (GameObject)Instantiate(Bullet, BulletPosition.position, Quaternion.identity);
+        GameObject Bullet_ = Instantiate(Bullet, BulletPosition.position, Quaternion.identity);
         Bullet_.GetComponent<BulletControl>()._posToMove = posToMove;
         // Parenting makes the bullet ride with the rig during the slow first 0.75 s at speed 3.
         Bullet_.transform.parent = BulletPosition.transform.parent;

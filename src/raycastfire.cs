@@ -235,7 +235,7 @@ public class raycastfire : MonoBehaviour {
             }
             else if (hit.transform.tag == "Untagged")
             {
-                GameObject impactobject = (GameObject)Instantiate(impactnormal, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
+                GameObject impactobject = Instantiate(impactnormal, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
                 // The impact mark is parented so it moves with the object hit. Tagged objects
                 // matching no branch get no mark.
                 impactobject.transform.parent = hit.transform;
