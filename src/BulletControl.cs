@@ -96,16 +96,16 @@ public class BulletControl : MonoBehaviour {
 		if(_obj.transform.GetComponentInParent<AnimalBehaviour>()){
 			_obj.transform.GetComponentInParent<Animator>().enabled = true;
 			if(_obj.transform.tag.Contains("_Head")){
-				_obj.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(100, 0);
+				_obj.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(100, (int)PartType.HEAD);
 			}
 			if(_obj.transform.tag.Contains("Brain")){
-				_obj.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(100, 1);
+				_obj.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(100, (int)PartType.BRAIN);
 			}
 			if(_obj.transform.tag.Contains("Heart")){
-				_obj.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(100, 2);
+				_obj.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(100, (int)PartType.HEART_);
 			}
 			if(_obj.transform.tag.Contains("Lungs")){
-				_obj.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(100, 3);
+				_obj.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(100, (int)PartType.LUNGS);
 			}
 		}
 		Debug.Log("On Hit");

@@ -1,5 +1,5 @@
 /// <summary>
-/// Hit part of an animal; the values match the literal indices passed to Apply_Damage.
+/// Hit part of an animal, as passed to Apply_Damage.
 /// </summary>
 public enum PartType
 {

@@ -216,19 +216,19 @@ public class raycastfire : MonoBehaviour {
                 // On level 1, deer bodies take a fixed 60. This branch must stay ahead of the
                 // general _Body branch, which would also match.
                 hit.transform.GetComponentInParent<AnimalBehaviour>().Activate_BloodProjector(hit);
-                hit.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(60f, 4);
+                hit.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(60f, (int)PartType.BODY);
             }
             else if (hit.transform.tag.Contains("_Body"))
             {
                 hit.transform.GetComponentInParent<AnimalBehaviour>().Activate_BloodProjector(hit);
-                hit.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(mf_DamgeVal, 4);
+                hit.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(mf_DamgeVal, (int)PartType.BODY);
             }
             else if (hit.transform.name.Contains("WK_"))
             {
                 hit.transform.GetComponentInParent<AnimalBehaviour>().Activate_BloodProjector(hit);
                 // Weak points deal 30. Each is removed from the animal's list before the next is
                 // set, then destroyed after 0.2 s.
-                hit.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage((10 + 20), 4);
+                hit.transform.GetComponentInParent<AnimalBehaviour>().Apply_Damage(30, (int)PartType.BODY);
                 hit.transform.GetComponentInParent<AnimalBehaviour>().mg_Wkpts.Remove(hit.transform.gameObject);
                 hit.transform.GetComponentInParent<AnimalBehaviour>().Set_Wkpt();
                 Destroy(hit.transform.gameObject, 0.2f);
