@@ -33,11 +33,11 @@ public class BulletControl : MonoBehaviour {
 			transform.LookAt(_posToMove);
 			_bulletMesh.Rotate(0, 1000 * Time.fixedDeltaTime, 0,Space.Self);
 
-			float _disnace = Vector3.Distance(transform.position, _posToMove);
+			float _distance = Vector3.Distance(transform.position, _posToMove);
 
 			// Arrival within 1 unit uses the collider stored by the last raycast rather than a
 			// physics contact.
-			if(_disnace < 1){
+			if(_distance < 1){
 				if(!onHit){
 					OnHitWithAI(raycastfire._instance.hit.collider);
 				}

@@ -107,7 +107,7 @@ public class GenericShooter_Assault : MonoBehaviour
     {
 		audioTime = myAudioSource.time;
 		
-		float delt = speed * Time.deltaTime;
+		float step = speed * Time.deltaTime;
 		
 		// Lerping by a deltaTime fraction eases the field of view toward the target each frame
 		// rather than reaching it at a fixed time.
@@ -148,7 +148,7 @@ public class GenericShooter_Assault : MonoBehaviour
             inaccuracy = spreadAim;
 			st_weaponSway.doaim = true;
 			
-			transform.localPosition = Vector3.MoveTowards(transform.localPosition, aimposition, delt * 2.0f);
+			transform.localPosition = Vector3.MoveTowards(transform.localPosition, aimposition, step * 2.0f);
             // A new coroutine starts every frame. Each one applies its state after 0.05 s, hiding
             // the gun meshes and pointer while zoomed.
             StartCoroutine(CamSwitching(false,true));
@@ -162,7 +162,7 @@ public class GenericShooter_Assault : MonoBehaviour
             inaccuracy = spreadNormal;
 			st_weaponSway.doaim = false;
 			
-			transform.localPosition = Vector3.MoveTowards(transform.localPosition, normalposition, delt);
+			transform.localPosition = Vector3.MoveTowards(transform.localPosition, normalposition, step);
             StartCoroutine(CamSwitching(true,false));
 			weaponnextfield = weaponnormalFOV;
 			nextField = normalFOV;

@@ -88,14 +88,13 @@ public class Gradient : BaseMeshEffect
 
                     }
 
-                    // Despite the name, this is the reciprocal of the width.
-                    var uiElementHeight = 1 / (topX - bottomX);
+                    var uiElementWidth = 1 / (topX - bottomX);
 
                     var vertex = new UIVertex();
                     for (int i = 0; i < helper.currentVertCount; ++i)
                     {
                         helper.PopulateUIVertex(ref vertex, i);
-                        vertex.color = Color32.Lerp(EndColor, StartColor, (vertex.position.x - bottomX) * uiElementHeight - Offset);
+                        vertex.color = Color32.Lerp(EndColor, StartColor, (vertex.position.x - bottomX) * uiElementWidth - Offset);
                         helper.SetUIVertex(vertex, i);
                     }
                     break;

@@ -71,12 +71,12 @@ public class InGameUIHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Waits _dely seconds of scaled time, so it never advances while Time.timeScale is 0. Only
+	/// Waits _delay seconds of scaled time, so it never advances while Time.timeScale is 0. Only
 	/// Objective, GamePlay, LC and LF have a case; any other state does nothing.
 	/// </summary>
-	public IEnumerator Show_UIObj (GameManager.e_GameState m_UIState, float _dely)
+	public IEnumerator Show_UIObj (GameManager.e_GameState m_UIState, float _delay)
 	{
-		yield return new WaitForSeconds (_dely);
+		yield return new WaitForSeconds (_delay);
 
 		switch (m_UIState) {
 		case GameManager.e_GameState.Objective:

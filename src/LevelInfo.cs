@@ -29,7 +29,7 @@ public class LevelInfo : MonoBehaviour
 
 	public SniperLevelInfo SniperInfo;
 	public AssaultLevelInfo AssaultInfo;
-	int _itemp;
+	int _iTotalTargets;
 
 	public GameObject mg_SafariVehicle;
 
@@ -52,9 +52,9 @@ public class LevelInfo : MonoBehaviour
 			for (int i = 0; i < AssaultInfo.m_Waves.Length; i++) {
 				// The total shown adds every wave's children, though only the first wave is loaded
 				// here.
-				_itemp += AssaultInfo.m_Waves [i].mg_AnimalsObj.transform.childCount;
+				_iTotalTargets += AssaultInfo.m_Waves [i].mg_AnimalsObj.transform.childCount;
 			}
-			InGameUIHandler._instance.Text_TtlTargets.text = "" + _itemp;
+			InGameUIHandler._instance.Text_TtlTargets.text = "" + _iTotalTargets;
 			Set_Target ();
 		}
 
