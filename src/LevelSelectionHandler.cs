@@ -75,7 +75,7 @@ public class LevelSelectionHandler : MonoBehaviour
         {
             // mlist_sprUL needs at least as many sprites as there are unlocked levels.
             mlist_LvlImages[i].sprite = mlist_sprUL[i];
-            mlist_LvlImages[i].color = new Color(1f,1f,1f,1f);
+            mlist_LvlImages[i].color = Color.white;
         }
 
 

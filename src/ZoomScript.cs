@@ -37,7 +37,7 @@ public class ZoomScript : MonoBehaviour {
 
 				// Uses the slider's position before it moves this frame. Example: min 0.2, max
 				// 0.8, slider at 0.5 gives (0.3/0.6)*0.8*20 = 8.
-				ZoomValue= (int)((((SliderObj.transform.position.y-Height_Min)/Height_Total)*Height_Max)*10*2);
+				ZoomValue= (int)((((SliderObj.transform.position.y-Height_Min)/Height_Total)*Height_Max)*20);
 				CameraController.myScript.ExtraZoom();
 				SliderObj.transform.position = new Vector3(SliderObj.transform.position.x ,Pos_Touch.y , 10);
 			}
